@@ -343,7 +343,7 @@ namespace BuildLauncher
             // The build file sits one folder above the launcher's own folder. For example, an
             // executable in C:\Tools\bin gives C:\Tools\bin\../VisBuildPro.bld, which is
             // C:\Tools\VisBuildPro.bld.
-            string buildFile = Path.Combine(Path.GetDirectoryName(Process.GetCurrentProcess().MainModule.FileName), @"../VisBuildPro.bld");
+            string buildFile = Path.Combine(Path.GetDirectoryName(Application.ExecutablePath), @"../VisBuildPro.bld");
 
 			// Build command line arguments
 			sb.AppendFormat(" {0}={1}", "GET_LATEST", chkGet.Checked ? "y" : "n");
@@ -418,10 +418,10 @@ namespace BuildLauncher
 
 		private void frmMain_Load(object sender, System.EventArgs e)
 		{
-			string path = Path.GetDirectoryName(Process.GetCurrentProcess().MainModule.FileName);
+			string path = Path.GetDirectoryName(Application.ExecutablePath);
 			// Shows the parent of the executable's folder, the same folder the build file is read
 			// from.
-			lblPath.Text = path.Substring(0, path.LastIndexOf("\\"));
+			lblPath.Text = path.Substring(0, path.LastIndexOf(Path.DirectorySeparatorChar));
 
 			// The designer sets the initial Checked values before the handlers are attached, so
 			// enabling must be applied once here.
