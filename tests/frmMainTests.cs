@@ -107,6 +107,45 @@ namespace BuildLauncher.Tests
 		}
 
 		[Fact]
+		public void GoStartsTheBuildToolWithTheOptionsAndCloses()
+		{
+			// A recording VisBuildPro.exe, first on PATH, writes its arguments one a line.
+			string folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+			string tool = Path.Combine(folder, "VisBuildPro.exe");
+			string recorded = Path.Combine(folder, "args");
+			string path = Environment.GetEnvironmentVariable("PATH");
+			Directory.CreateDirectory(folder);
+			File.WriteAllText(tool, "#!/bin/sh\nprintf '%s\\n' \"$@\" > \"" + recorded + ".tmp\" && mv \"" + recorded + ".tmp\" \"" + recorded + "\"\n");
+			Process.Start("chmod", "+x \"" + tool + "\"").WaitForExit();
+			Environment.SetEnvironmentVariable("PATH", folder + Path.PathSeparator + path);
+			try
+			{
+				Check("chkCheckout").Checked = false;
+				form.Controls["cboConfig"].Text = "Unicode Debug";
+				Radio("radioSet").Checked = true;
+				Check("chkRebuild").Checked = true;
+				Check("chkDeploy").Checked = true;
+				Check("chkDeployHelp").Checked = true;
+				Check("chkDebug").Checked = true;
+
+				Click("cmdStart");
+
+				for (int wait = 0; wait < 100 && !File.Exists(recorded); wait++)
+					System.Threading.Thread.Sleep(100);
+				string buildFile = Path.Combine(Path.GetDirectoryName(Application.ExecutablePath), "../VisBuildPro.bld");
+				Assert.Equal(new[] { "GET_LATEST=y", "CHECKOUT=n", "BUILD=y", "BUILD_VSNET=y", "CONFIG=Unicode Debug",
+					"CLEAN=n", "FORCE=1", "VERSEL=2", "DEPLOY=y", "DEPLOY_WEB=y", "DEPLOY_LOCAL=y", "/d", "/b", buildFile },
+					File.ReadAllLines(recorded));
+				Assert.True(form.IsDisposed);
+			}
+			finally
+			{
+				Environment.SetEnvironmentVariable("PATH", path);
+				Directory.Delete(folder, true);
+			}
+		}
+
+		[Fact]
 		public void CancelClosesTheForm()
 		{
 			Click("btnCancel");
